@@ -13,6 +13,7 @@ public static class Game
     /// <summary>Registers the scenes and opens the title menu, as the app's launch does.</summary>
     public static void Begin()
     {
+        Host.quitRequested = false;
         Scenes.Register();
         Host.Load("main");
         Host.Step();

@@ -110,9 +110,16 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Method(methodName, 0).Invoke(this, null));
 
-        MethodInfo Method(string methodName, int parameters) =>
-            GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == parameters);
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        MethodInfo Method(string methodName, int parameters)
+        {
+            var key = (GetType(), methodName, parameters);
+            if (!methods.TryGetValue(key, out var method))
+                methods[key] = method = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == parameters);
+            return method;
+        }
 
         /// <summary>Calls a method by name, as Unity does for its messages; false when there is none.</summary>
         internal bool Call(string methodName, params object[] args)
@@ -181,7 +188,7 @@ namespace UnityEngine
         static long frames;
 
         public static string sceneName { get; private set; }
-        public static bool quitRequested { get; internal set; }
+        public static bool quitRequested { get; set; }
         public static IReadOnlyList<GameObject> Objects => objects;
 
         public static void Register(string scene, Action build) => builders[scene] = build;
