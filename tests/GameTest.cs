@@ -53,16 +53,22 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
-    /// <summary>The lowest and highest values read over the given simulated seconds.</summary>
-    protected static (float low, float high) Range(Func<float> read, float seconds)
+    /// <summary>Over two simulated seconds the value reaches start + 0.05, and over two more comes back to start.</summary>
+    protected static void AssertMovesBetweenStartAndFiveHundredthsAbove(Func<float> read)
     {
-        float low = read(), high = low;
-        for (int i = 0; i < seconds * 60; i++)
+        float start = read(), high = start;
+        for (int i = 0; i < 120; i++)
+        {
+            Host.Step();
+            high = Math.Max(high, read());
+        }
+        float low = read();
+        for (int i = 0; i < 120; i++)
         {
             Host.Step();
             low = Math.Min(low, read());
-            high = Math.Max(high, read());
         }
-        return (low, high);
+        Assert.InRange(high - start, 0.049f, 0.051f);
+        Assert.InRange(low - start, -0.001f, 0.001f);
     }
 }

@@ -121,6 +121,17 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TutorialTapMarksItSeenAndOpensPlay()
+    {
+        Game.Tap("beat");
+        Game.Wait(1);
+        Assert.Equal("tut", Host.sceneName);
+        Game.Tap("beat");
+        Assert.Equal(1, ObscuredPrefs.GetInt("firstTime"));
+        Assert.Equal("play", Host.sceneName);
+    }
+
+    [Fact]
     public void AReceiptThatFailsTheCheckUnlocksNothing()
     {
         var purchaser = GameObject.Find("Purchaser").GetComponent<Purchaser>();

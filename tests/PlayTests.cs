@@ -250,10 +250,6 @@ public class PlayTests : GameTest
     {
         Open("play", ("myMoneySav", "500"));
         var drone = GameObject.Find("noadDron").transform;
-        float start = drone.position.y;
-        var (_, high) = Range(() => drone.position.y, 2);
-        var (low, _) = Range(() => drone.position.y, 2);
-        Assert.InRange(high - start, 0.049f, 0.051f);
-        Assert.InRange(low - start, -0.001f, 0.001f);
+        AssertMovesBetweenStartAndFiveHundredthsAbove(() => drone.position.y);
     }
 }

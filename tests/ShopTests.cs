@@ -153,25 +153,10 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void TutorialTapMarksItSeenAndOpensPlay()
-    {
-        Game.Tap("beat");
-        Game.Wait(1);
-        Assert.Equal("tut", Host.sceneName);
-        Game.Tap("beat");
-        Assert.Equal(1, ObscuredPrefs.GetInt("firstTime"));
-        Assert.Equal("play", Host.sceneName);
-    }
-
-    [Fact]
     public void PingPongMoverMovesBetweenItsBounds()
     {
         Open("shop");
         var arrow = GameObject.Find("arrowL").transform;
-        float start = arrow.position.x;
-        var (_, high) = Range(() => arrow.position.x, 2);
-        var (low, _) = Range(() => arrow.position.x, 2);
-        Assert.InRange(high - start, 0.049f, 0.051f);
-        Assert.InRange(low - start, -0.001f, 0.001f);
+        AssertMovesBetweenStartAndFiveHundredthsAbove(() => arrow.position.x);
     }
 }

@@ -73,7 +73,6 @@ namespace UnityEngine
                 {
                     bool over = box.min.x < ground.max.x && box.max.x > ground.min.x && box.min.z < ground.max.z && box.max.z > ground.min.z;
                     if (!over || box.min.y > ground.max.y + 1e-3f || body.transform.position.y < ground.transform.position.y) continue;
-                    if (body.velocity.y > 0 && box.min.y > ground.max.y - 1e-3f) continue;
                     Vector3 p = body.transform.position;
                     p.y = ground.max.y + box.size.y / 2;
                     body.transform.position = p;
