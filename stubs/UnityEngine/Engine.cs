@@ -252,7 +252,7 @@ namespace UnityEngine
             }
             foreach (var r in routines.ToList())
             {
-                if (!routines.Contains(r) || r.at > now + 1e-6) continue;
+                if (r.at > now + 1e-6) continue;
                 routines.Remove(r);
                 if (r.script.gameObject.activeInHierarchy) StartRoutine(r.script, r.routine);
             }
