@@ -19,16 +19,19 @@ public static class Game
         Host.Step();
     }
 
-    static Camera Screen => Camera.main;
-
-    static bool OnScreen(GameObject o)
+    /// <summary>The active objects whose position the main camera shows.</summary>
+    static IEnumerable<GameObject> OnScreen()
     {
-        Vector3 p = Screen.WorldToScreenPoint(o.transform.position);
-        return o.activeInHierarchy && p.x >= 0 && p.x <= Screen.pixelWidth && p.y >= 0 && p.y <= Screen.pixelHeight;
+        Camera camera = Camera.main;
+        return Host.Objects.Where(o =>
+        {
+            Vector3 p = camera.WorldToScreenPoint(o.transform.position);
+            return o.activeInHierarchy && p.x >= 0 && p.x <= camera.pixelWidth && p.y >= 0 && p.y <= camera.pixelHeight;
+        });
     }
 
     static IEnumerable<GameObject> Colliders() =>
-        Host.Objects.Where(o => o.GetComponent<BoxCollider>() != null && o.GetComponent<BoxCollider>().enabled && OnScreen(o));
+        OnScreen().Where(o => o.GetComponent<BoxCollider>() is BoxCollider box && box.enabled);
 
     /// <summary>Presses and releases the pointer over the named collider on screen.</summary>
     public static bool Tap(string name)
@@ -39,7 +42,7 @@ public static class Game
             Console.WriteLine("No collider named " + name + " on screen.");
             return false;
         }
-        Vector3 p = Screen.WorldToScreenPoint(target.transform.position);
+        Vector3 p = Camera.main.WorldToScreenPoint(target.transform.position);
         Drag(p, p, 1);
         return true;
     }
@@ -80,7 +83,7 @@ public static class Game
     public static string State()
     {
         var lines = new List<string> { "scene: " + Host.sceneName };
-        foreach (var o in Host.Objects.Where(OnScreen))
+        foreach (var o in OnScreen())
         {
             var mesh = o.GetComponent<TextMesh>();
             if (mesh != null && !string.IsNullOrEmpty(mesh.text) && mesh.color.a > 0) lines.Add(o.name + ": " + mesh.text);
