@@ -86,9 +86,8 @@ public class MainMenu : MonoBehaviour
     void TodayBonus()
     {
         DateTime now = DateTime.Now;
-        // Compares only the day of month, as in "07". Opening on the 7th of one month and then the
-        // 7th of the next shows no bonus.
-        if(today != now.ToString("dd"))
+        // Compares the whole date, as in "20261207", so the 7th of the next month shows the bonus too.
+        if(today != now.ToString("yyyyMMdd"))
         {
             todayBox.SetActive(true);
         }
@@ -101,7 +100,7 @@ public class MainMenu : MonoBehaviour
         DateTime now = DateTime.Now;
         // The day is saved before the coins are granted, so a second tap in the same session still
         // adds 5000. The stored day changes, but the in-memory field does not.
-        ObscuredPrefs.SetString("today", now.ToString("dd"));
+        ObscuredPrefs.SetString("today", now.ToString("yyyyMMdd"));
         ObscuredPrefs.Save();
         todayBox.transform.GetChild(0).gameObject.SetActive(true);
         todayBox.transform.GetChild(1).gameObject.SetActive(false);

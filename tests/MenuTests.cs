@@ -31,6 +31,9 @@ public class MenuTests : GameTest
         Assert.True(GameObject.Find("todayAdd").GetComponent<TextMesh>().color.a <= 0);
         Open("main");
         Assert.False(Active("box"));
+        // A claim kept by day of month alone, as on this day of an earlier month, leaves today's bonus.
+        Open("main", ("today", System.DateTime.Now.ToString("dd")));
+        Assert.True(Active("box"));
     }
 
     [Fact]
