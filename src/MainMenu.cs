@@ -1,10 +1,8 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Title menu controller. Loads or seeds saved progress, offers the daily bonus, routes taps on

@@ -1,10 +1,7 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
 using CodeStage.AntiCheat.ObscuredTypes;
-using UnityEngine.UI;
 using GooglePlayGames;
 
 /// <summary>

@@ -112,9 +112,3 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject() => false;
     }
 }
-
-namespace UnityEngine.UI
-{
-    /// <summary>Only the namespace is used by the scripts; this type lets `using UnityEngine.UI` resolve.</summary>
-    public class Text : Component { }
-}
