@@ -764,7 +764,7 @@ public class MoneyBoxController : MonoBehaviour {
                         // still moves.
                         if (jumpOk) {
                             addMoneyHide();
-                            BoxLVCehck(hit.collider.name);
+                            BoxLVCheck(hit.collider.name);
                             beatOk = true;
                         }
                         boxLinePos.x = hit.collider.transform.position.x;
@@ -777,7 +777,7 @@ public class MoneyBoxController : MonoBehaviour {
                         }
                         if (jumpOk) {
                             addMoneyHide();
-                            BoxLVCehck(hit.collider.name);
+                            BoxLVCheck(hit.collider.name);
                             // An unaffordable box can still be chosen for viewing, but beatOk =
                             // false stops Beat from charging for it.
                             beatOk = false;
@@ -829,7 +829,7 @@ public class MoneyBoxController : MonoBehaviour {
     /// The collider name selects the tier. Names LV1 to LV5 are random boxes, LV6 to LV11 are
     /// all-in, and LV12 to LV17 are ad boxes. Any other name changes only the boxName shown.
     /// </summary>
-    void BoxLVCehck(string boxLV){
+    void BoxLVCheck(string boxLV){
          boxName = boxLV;
          BoxSet();
          if(boxName == "LV0" ){

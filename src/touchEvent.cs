@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 public class touchEvent : MonoBehaviour
 {
-	private float swipeDistane;
+	private float swipeDistance;
 	private bool swipedHorizontal;
 	private float swipeDistanceOk = 50;
 	private Vector3 StartPosition = Vector3.zero;
@@ -28,12 +28,12 @@ public class touchEvent : MonoBehaviour
 		} else if (Input.GetMouseButton (0) && StartPosition != Vector3.zero) {
 			_dx = StartPosition.x - Input.mousePosition.x;
 			_dy = StartPosition.y - Input.mousePosition.y;
-			swipeDistane = Mathf.Sqrt(Mathf.Pow (_dx, 2) + Mathf.Pow(_dy, 2));
+			swipeDistance = Mathf.Sqrt(Mathf.Pow (_dx, 2) + Mathf.Pow(_dy, 2));
 			swipedHorizontal = Mathf.Abs (_dx) > Mathf.Abs (_dy);
 		} else if (Input.GetMouseButtonUp (0)) {
 			// The threshold is in screen pixels. A drag of (30, 40) measures exactly 50, which is
 			// not enough.
-			if (swipeDistane > swipeDistanceOk) {
+			if (swipeDistance > swipeDistanceOk) {
 				// _dx is start minus current, so a leftward drag sends ArrowR.
 				if (swipedHorizontal && _dx > 0) {
 					GS.SendMessage("ArrowR");
