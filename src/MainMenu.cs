@@ -343,8 +343,7 @@ public class MainMenu : MonoBehaviour
     //돈 카운터
     string CountMoney(long money)
     {
-        var re_inven = string.Format("{0:n0}", money);
-        return re_inven;
+        return string.Format("{0:n0}", money);
     }
 
 

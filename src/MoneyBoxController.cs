@@ -236,7 +236,7 @@ public class MoneyBoxController : MonoBehaviour {
         ObscuredPrefs.Save();
     }
     void AddMoneySet() {
-        string a = plus.ToString() + (CountMoney(addMoneyInt).ToString());
+        string a = plus.ToString() + CountMoney(addMoneyInt);
         if (comboCount > 1) {
             a += " x" + comboCount;
         }
@@ -748,7 +748,6 @@ public class MoneyBoxController : MonoBehaviour {
     void Update(){
         if(Input.GetMouseButtonDown(0)){
             RaycastHit hit;
-            hit = new RaycastHit();
             Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
             if (Physics.Raycast(ray.origin, ray.direction, out hit)) {
                 if (hit.collider != null) {
@@ -1751,8 +1750,7 @@ public class MoneyBoxController : MonoBehaviour {
     string CountMoney(long money){
         // Adds thousands separators using the current culture. For example, 1234567 becomes
         // "1,234,567" under an English culture.
-        string a = string.Format("{0:n0}", money);
-        return a;
+        return string.Format("{0:n0}", money);
     }
     void PurchaserResult() {
         NoadPopOff();

@@ -312,9 +312,7 @@ public class shopGS : MonoBehaviour
         // chrList is a comma-joined list of owned names, seeded as "a1".
         string[] chrLAr = chrL.Split(',');
 
-        int tChrLAr_L = chrLAr.Length;
-
-        for (int i = 0; i < tChrLAr_L; i++)
+        for (int i = 0; i < chrLAr.Length; i++)
         {
             if(chrLAr[i] == chrName)
             {
@@ -340,10 +338,9 @@ public class shopGS : MonoBehaviour
         string chrs = ObscuredPrefs.GetString("chrList");
 
         string[] chrL = chrs.Split(',');
-        int chrKey = chrL.Length;
         int max_chr = set0_t.childCount;
 
-        for (int i = 0; i < chrKey; i++)
+        for (int i = 0; i < chrL.Length; i++)
         {
             for (int j = 0; j < max_chr; j++)
             {
@@ -368,14 +365,12 @@ public class shopGS : MonoBehaviour
     void ChrLine()
     {
         Transform set0_t = set0.transform;
-        string chrs = chrName;
-
         int max_chr = set0_t.childCount;
 
         for (int i = 0; i < max_chr; i++)
         {
             
-                if (chrs == set0_t.transform.GetChild(i).name)
+                if (chrName == set0_t.transform.GetChild(i).name)
                 {
                     // The third child, index 2, marks the currently selected entry.
                     set0_t.transform.GetChild(i).gameObject.transform.GetChild(2).gameObject.SetActive(true);
@@ -408,9 +403,8 @@ public class shopGS : MonoBehaviour
         goldCoin = goldCoin - price;
         
         string chrs = ObscuredPrefs.GetString("chrList");
-        string chrn = chrName;
         // Appends without a duplicate check, but only reachable when the character is not owned.
-        chrs = chrs + "," + chrn;
+        chrs = chrs + "," + chrName;
         ObscuredPrefs.SetString("chrList", chrs);
         ObscuredPrefs.SetInt("goldCoin", goldCoin);
         ObscuredPrefs.Save();
