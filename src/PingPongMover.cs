@@ -6,33 +6,33 @@ using UnityEngine;
 public class PingPongMover : MonoBehaviour {
 
 
-    Vector3 startP;
-    Vector3 endP;
+    Vector3 maxP;
+    Vector3 minP;
     public float speed = 0.1f;
     /// <summary>
     /// Direction times magnitude. The sign flips when either bound is passed, so the object can
     /// overshoot slightly for one frame.
     /// </summary>
-    float up = 0.3f;
+    float direction = 0.3f;
 
 
     void Start () {
-        startP = transform.position;
-        startP.x += 0.05f;
-        endP = transform.position;
+        maxP = transform.position;
+        maxP.x += 0.05f;
+        minP = transform.position;
     }
 	
 
 	void Update ()
     {
-		if(transform.position.x > startP.x)
+		if(transform.position.x > maxP.x)
         {
-            up = -0.3f;
+            direction = -0.3f;
         }
-        else if(transform.position.x < endP.x)
+        else if(transform.position.x < minP.x)
         {
-            up = 0.3f;
+            direction = 0.3f;
         }
-        transform.Translate(speed * Time.deltaTime * up, 0, 0);
+        transform.Translate(speed * Time.deltaTime * direction, 0, 0);
     }
 }
