@@ -97,7 +97,7 @@ public class MoneyBoxController : MonoBehaviour {
     private ObscuredInt AdCount;
     private ObscuredInt adReset;
 
-    private ObscuredLong gradeMoneyNow;
+    private ObscuredLong gradeMoneyBefore;
 
     private ObscuredBool allLock;
     private ObscuredBool allOnce;
@@ -540,10 +540,10 @@ public class MoneyBoxController : MonoBehaviour {
         // The first call only records the grade without a message. Later calls compare the old
         // gradeMoney with the new one to detect a grade-up or grade-down.
         if (gradeReset) {
-            gradeMoneyNow = gradeMoney;
+            gradeMoneyBefore = gradeMoney;
         }
         else {
-            gradeMoneyNow = 0;
+            gradeMoneyBefore = 0;
         }
         
         // Below 1000 there is no grade. The no-ad drone shows only at 500 or less, when no
@@ -618,7 +618,7 @@ public class MoneyBoxController : MonoBehaviour {
         if (gradeReset) {
             // A higher old gradeMoney means a grade-down. The all-in lock is cleared so those
             // buttons cannot reappear until the next grade-up.
-            if (gradeMoneyNow > gradeMoney) {
+            if (gradeMoneyBefore > gradeMoney) {
                 addMoney.text = "GRADE DOWN!!";
                 allLock = false;
                 gradeTxt.text = grade;
@@ -626,7 +626,7 @@ public class MoneyBoxController : MonoBehaviour {
                     boneBox.SendMessage("DropBone");
                 AllinBoxOff();
             }
-            else if (gradeMoneyNow < gradeMoney
+            else if (gradeMoneyBefore < gradeMoney
                 ) {
                 if (grade != "G") {
                     addMoney.text = "GRADE UP!!";
